@@ -181,6 +181,11 @@ public class GamePlayGUI : MonoBehaviour {
 				if (Application.loadedLevel == 3) PlayerPrefs.SetInt(AppLevelData.MI24_LOCKED_KEY, 0);
 				PlayerPrefs.Save();
 			}
+			// The mission's dollars go into the total that the store spends, once.
+			if (!MissionCompleted) {
+				PlayerPrefs.SetInt("TotalDoller", PlayerPrefs.GetInt("TotalDoller") + AppLevelData.doller);
+				PlayerPrefs.Save();
+			}
 			MissionCompleted = true;
 		} else if (!(this.HelicopterWeaponScript.HealthValue > 0)) {
 			//ADS
