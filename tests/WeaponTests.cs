@@ -168,10 +168,15 @@ public class WeaponTests
 		void Hits(string heli, string shot, int n) { for (int i = 0; i < n; i++) Play.Run("hit " + heli + " " + shot); }
 
 		Hits("EnemyHeli", "RocketProjectile(Clone)", 5);
-		Hits("EnemyHeli", "Bullet(Clone)", 14);
 		Assert.Equal("target", Play.Obj("EnemyHeli").tag);
-		Hits("EnemyHeli", "Bullet(Clone)", 1);
+		Hits("EnemyHeli", "RocketProjectile(Clone)", 1);
 		Assert.Equal("Finish", Play.Obj("EnemyHeli").tag);
+
+		Hits("EnemyHeli_RocketPrefab", "RocketProjectile(Clone)", 5);
+		Hits("EnemyHeli_RocketPrefab", "Bullet(Clone)", 14);
+		Assert.Equal("target", Play.Obj("EnemyHeli_RocketPrefab").tag);
+		Hits("EnemyHeli_RocketPrefab", "Bullet(Clone)", 1);
+		Assert.Equal("Finish", Play.Obj("EnemyHeli_RocketPrefab").tag);
 
 		Hits("EnemyHeli_Shell", "Bullet(Clone)", 19);
 		Assert.Equal("target", Play.Obj("EnemyHeli_Shell").tag);
