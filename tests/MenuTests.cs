@@ -6,11 +6,7 @@ using Xunit;
 /// <summary>Jobs 1 to 7 and 20: the main menu, the store, the exit dialog and mission selection.</summary>
 public class MenuTests
 {
-	static string NewPrefsFile()
-	{
-		string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		return file;
-	}
+	static string NewPrefsFile() { return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()); }
 
 	[Fact]
 	public void FirstLaunchUnlocksTheFirstShipZeroesTotalsAndSlidesButtonsIn()

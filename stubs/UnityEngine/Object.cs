@@ -87,7 +87,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
@@ -105,15 +104,13 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag(string value) { return owner.CompareTag(value); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public Renderer renderer { get { return owner.renderer; } }
 		public AudioSource audio { get { return owner.audio; } }
-		public Animation animation { get { return owner.animation; } }
-		public Camera camera { get { return owner.camera; } }
+		public Animation animation { get { return owner.GetComponent<Animation>(); } }
 	}
 
 	public class Behaviour : Component
@@ -146,8 +143,6 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set { Vector3 p = position; Quaternion r = rotation; parentTransform = value; position = p; rotation = r; }
 		}
-
-		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 
 		public Vector3 position
 		{
