@@ -71,6 +71,7 @@ public class WeaponTests
 			Assert.Equal(health - damage, Play.Weapons.HealthValue);
 		}
 		Assert.Equal(0, Helicopter_Script.torqueApply);
+		Assert.Equal(7, Play.Drawn("GamePlay/HealthDot"));
 	}
 
 	[Fact]
