@@ -121,7 +121,10 @@ public static class Scenes
 		foreach (var name in Ships)
 		{
 			var ship = Box(name, new Vector3(0, 30, 0), new Vector3(8, 6, 30), "Player");
-			ship.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
+			var body = ship.AddComponent<Rigidbody>();
+			body.constraints = RigidbodyConstraints.FreezePositionY;
+			body.mass = 1000;
+			body.angularDrag = 5;
 			var move = ship.AddComponent<Helicopter_Script>();
 			move.main_Rotor_GameObject = Obj("MainRotor", new Vector3(0, 34, 0), parent: ship);
 			move.tail_Rotor_GameObject = Obj("TailRotor", new Vector3(0, 33, -14), parent: ship);

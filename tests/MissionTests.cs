@@ -105,6 +105,14 @@ public class MissionTests
 		Assert.InRange(ship.transform.position.z - z, 35, 45);
 		Assert.NotEqual(spin, rotor.rotation);
 
+		Play.Run("stick 1 0", "frames 25", "stick 0 0", "frames 25");
+		Vector3 heading = ship.transform.forward;
+		Assert.True(heading.x > 0.1f);
+		Play.Run("frames 25");
+		Assert.True(Vector3.Angle(heading, ship.transform.forward) < 1);
+		Play.Run("stick -1 0", "frames 50", "stick 0 0", "frames 25");
+		Assert.True(ship.transform.forward.x < -0.1f);
+
 		Play.Run("stick -1 0", "frames 1");
 		Assert.Equal(-1, GamePlayGUI.turnRatio);
 		Play.Run("stick 1 0", "frames 1");

@@ -12,6 +12,9 @@ public class WeaponTests
 		Play.Run("load Mission1");
 	}
 
+	/// <summary>Within the few hundredths of a degree that the ship yaws in its first physics step, before its tail rotor runs.</summary>
+	static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.05f; }
+
 	[Fact]
 	public void GunBulletsLandOnTheCrosshairPointAndTheHudShowsTheTargets()
 	{
@@ -31,7 +34,7 @@ public class WeaponTests
 		while (Play.Obj("Bullet(Clone)") == null) Play.Run("hold 1170 620 1");
 		var aim = Play.Weapons.CrossHairTargetPos;
 		var bullets = Play.All("Bullet(Clone)");
-		Assert.Equal(new[] { new Vector3(2, 30, 16), new Vector3(-2, 30, 16) }, bullets.Select(b => b.transform.position));
+		Assert.Equal(new[] { new Vector3(2, 30, 16), new Vector3(-2, 30, 16) }, bullets.Select(b => b.transform.position), Near);
 		Play.Run("frames 10");
 		Assert.All(bullets, b => Assert.True(Vector3.Distance(aim, b.transform.position) < 0.01f));
 	}
@@ -41,16 +44,16 @@ public class WeaponTests
 	{
 		StartWith("Huitfeldt");
 		Play.Run("key B 16");
-		Assert.Equal(new[] { new Vector3(4, 31, 5), new Vector3(-4, 31, 5) }, Play.All("RocketProjectile(Clone)").Select(r => r.transform.position));
+		Assert.Equal(new[] { new Vector3(4, 31, 5), new Vector3(-4, 31, 5) }, Play.All("RocketProjectile(Clone)").Select(r => r.transform.position), Near);
 		Assert.True(Vector3.Distance(Vector3.right, Play.Obj("RocketProjectile(Clone)").transform.forward) < 0.01f);
 
 		Play.Run("key F 4");
-		Assert.Equal(new[] { 3f, -3f, 3f }, Play.All("HomingMissilePrefab(Clone)").Select(m => m.transform.position.x));
+		Assert.Equal(new[] { new Vector3(3, 32, 0), new Vector3(-3, 32, 0), new Vector3(3, 32, 0) }, Play.All("HomingMissilePrefab(Clone)").Select(m => m.transform.position), Near);
 		Assert.Equal(0, Play.Weapons.GuidedMissileCount);
 
 		Play.Run("click 1170 460", "click 1170 460", "click 1170 460", "click 1170 460");
 		Assert.Equal(3, Play.All("AlliedJet(Clone)").Length);
-		Assert.Equal(new Vector3(0, 80, -50), Play.Obj("AlliedJet(Clone)").transform.position);
+		Assert.True(Near(new Vector3(0, 80, -50), Play.Obj("AlliedJet(Clone)").transform.position));
 		Assert.Equal(0, Play.Weapons.DropBombsCount);
 		Assert.Contains("0", Play.Shown());
 	}

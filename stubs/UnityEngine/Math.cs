@@ -85,7 +85,7 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		static Quaternion AngleAxis(float degrees, Vector3 axis)
+		internal static Quaternion AngleAxis(float degrees, Vector3 axis)
 		{
 			float half = degrees * Mathf.Deg2Rad * 0.5f, s = (float)Math.Sin(half);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics, with no solver: rigidbodies gain gravity, lose drag and move by
-// their velocity each fixed step; box colliders answer Raycast, Linecast and OverlapSphere as
+// their velocity each fixed step, and turn by their angular velocity (torque over a solid box's
+// inertia), losing angularDrag; box colliders answer Raycast, Linecast and OverlapSphere as
 // axis-aligned boxes. Contacts are not detected: the host delivers them (Host.Contact).
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,8 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float drag;
+		public Vector3 angularVelocity;
+		public float angularDrag = 0.05f;
 		public float mass = 1;
 		public bool useGravity = true;
 		public bool isKinematic;
@@ -39,8 +42,15 @@ namespace UnityEngine
 			AddForce((transform.position - from).normalized * explosionForce * (1 - distance / explosionRadius));
 		}
 
-		/// <summary>No rotation solver: torque does nothing.</summary>
-		public void AddRelativeTorque(Vector3 torque) { }
+		/// <summary>Adds the torque, turned into world space, over the inertia of the collider's solid box for one fixed step.</summary>
+		public void AddRelativeTorque(Vector3 torque)
+		{
+			if (isKinematic) return;
+			var box = GetComponent<BoxCollider>();
+			Vector3 s = box != null ? box.size : Vector3.one, local = torque * Time.deltaTime * 12 / mass;
+			local = new Vector3(local.x / (s.y * s.y + s.z * s.z), local.y / (s.x * s.x + s.z * s.z), local.z / (s.x * s.x + s.y * s.y));
+			angularVelocity += transform.rotation * local;
+		}
 
 		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 	}
@@ -145,6 +155,12 @@ namespace UnityEngine
 				body.velocity = (body.velocity + accel * dt) * Math.Max(0, 1 - body.drag * dt);
 				if ((body.constraints & RigidbodyConstraints.FreezePositionY) != 0) { next.y = p.y; body.velocity.y = 0; }
 				body.transform.position = next;
+				if ((body.constraints & RigidbodyConstraints.FreezeRotationX) != 0) body.angularVelocity.x = 0;
+				if ((body.constraints & RigidbodyConstraints.FreezeRotationZ) != 0) body.angularVelocity.z = 0;
+				float speed = body.angularVelocity.magnitude;
+				if (speed > 7) { body.angularVelocity *= 7 / speed; speed = 7; }
+				if (speed > 1e-5f) body.transform.rotation = Quaternion.AngleAxis(speed * dt * Mathf.Rad2Deg, body.angularVelocity / speed) * body.transform.rotation;
+				body.angularVelocity *= Math.Max(0, 1 - body.angularDrag * dt);
 			}
 		}
 	}
