@@ -60,6 +60,8 @@ public class BulletProjectile : MonoBehaviour {
 		      hit.rigidbody.constraints = RigidbodyConstraints.None;
           hit.rigidbody.AddExplosionForce(explosionHeight, explosionPos, vc_radius, 3.0f);
       }
+        // The first contact alone blasts, once.
+        break;
      }
   }
   

@@ -48,9 +48,9 @@ public class HelicopterControlScript : MonoBehaviour {
     // Each step moves a Time.deltaTime fraction of the way toward the offset point, so speed
     // scales with the slider value.
     this.transform.position = Vector3.Lerp(this.transform.position, this.transform.position + Vector3.forward * this.VSliderValue * -10, Time.deltaTime);
-	  // The x, y and z of a quaternion are not Euler angles; the slider terms set nearly all of
-	  // the target rotation.
-	  to = Quaternion.Euler(this.transform.rotation.x + this.VSliderValue * -15, this.transform.rotation.y + this.HSliderValue * -350, this.transform.rotation.z + this.HSliderValue * -15);
+	  // The target is the current rotation's Euler angles turned by the slider terms, so sliders
+	  // at zero hold the heading.
+	  to = Quaternion.Euler(this.transform.rotation.eulerAngles.x + this.VSliderValue * -15, this.transform.rotation.eulerAngles.y + this.HSliderValue * -350, this.transform.rotation.eulerAngles.z + this.HSliderValue * -15);
 	  this.transform.rotation = Quaternion.Lerp(this.transform.rotation, to, Time.deltaTime * 0.5f);
   }
   

@@ -133,6 +133,7 @@ public class Helicopter_Script : MonoBehaviour {
 			{
 				BackwardBlock=true;
 				rigidbody.drag=50;
+				BlockingFence.renderer.enabled=true;
 			}
 			else
 			{

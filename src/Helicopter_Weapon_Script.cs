@@ -112,9 +112,8 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 		gun_Emitter_Object_Left.particleEmitter.emit=false;
 		
 		weapon_Fire_Timer += Time.deltaTime;
-		// Holding F fires both tubes in turn on consecutive frames, because the missile has no
-		// delay timer. The only limit is GuidedMissileCount.
-		if(Input.GetKey(KeyCode.F))
+		// One missile a press of F, as the missile button gives; GuidedMissileCount is the limit.
+		if(Input.GetKeyDown(KeyCode.F))
 		FireMissile();
 		
 		Bomb_Fire_Timer += Time.deltaTime;
@@ -153,13 +152,13 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 	
 	public virtual void  UpdateTargetObjects (){
 		
-		// RemoveAt shifts later items down and i still advances, so an item right after a removed
-		// one is skipped until the next call. The cast runs before the null check, so a destroyed
-		// entry is dereferenced first.
+		// RemoveAt shifts later items down, so i steps back to test the item that moved into its
+		// place. The null test goes first and through GameObject, which is null once destroyed.
 		for( int  i = 0;i < TargetObjects.length; i++ ){
 			
-			if(((TargetObjects[i] as GameObject)).CompareTag("Finish") || TargetObjects[i]== null){
+			if((TargetObjects[i] as GameObject)== null || ((TargetObjects[i] as GameObject)).CompareTag("Finish")){
 				TargetObjects.RemoveAt(i);
+				i--;
 			}
 		}
 	}
@@ -169,14 +168,15 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 		Vector2 Pos = new Vector2(CrossHairPos.x,h-CrossHairPos.y);
 
 		int selectedIndex=0;
+		// Destroyed targets leave the list before the pass, so none of them is read below.
+		UpdateTargetObjects();
 		// A single bubble pass that moves the nearer of each adjacent pair toward the end.
 		// selectedIndex always ends at the last index, or 0 when there are fewer than two targets.
 		for( int  i= 0;i < TargetObjects.length-1; i++ ){
 			GameObject target1 = TargetObjects[i] as GameObject;
 			GameObject target2 = TargetObjects[i+1] as GameObject;
 			
-			// Pruning here alters the list mid-loop, but target1 and target2 are still used below
-			// even when null.
+			// The list was pruned above, so both are live here in the same frame.
 			if(target1==null || target2==null)
 				UpdateTargetObjects();
 			
@@ -190,8 +190,8 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 			float CDis2 = Vector2.Distance(Pos,Pos2);
 			
 			if(CDis1<CDis2 ){
-				// targetDistance is only updated when a swap happens. It holds a screen-pixel
-				// distance, not a world distance.
+				// targetDistance holds a screen-pixel distance, not a world distance. The selected
+				// target's own distance is set again after the pass.
 				targetDistance=CDis1;
 
 
@@ -208,6 +208,7 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 			target=(TargetObjects[selectedIndex] as GameObject).transform;
 		
 			MissileCrossHairPos = mCamera.WorldToScreenPoint(target.position);
+			targetDistance=Vector2.Distance(Pos,new Vector2(MissileCrossHairPos.x,h-MissileCrossHairPos.y));
 		RaycastHit hitInfo = new RaycastHit();
 		Debug.DrawLine(mCamera.transform.position, target.position);
 		// Only a Terrain hit blocks sight. Any other collider in between, including the target

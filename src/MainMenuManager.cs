@@ -326,9 +326,11 @@ public class MainMenuManager : MonoBehaviour
 			
 		}
 		
-		// The Next button is hidden when count equals Length minus the locked count minus 1. With
-		// 4 ships and 1 locked, that is index 2.
-		if(count !=Arr_Helicopters.Length-LockedArray.Count-1 && GUI.Button(new Rect(Screen.width*0.85f,Screen.height*0.4f,Screen.width*0.1f,Screen.height*0.2f),string.Empty,NextGUIStyle))
+		// The Next button is hidden on the last unlocked ship, wherever the locked ones stand.
+		int lastUnlocked=Arr_Helicopters.Length-1;
+		while(islocked(lastUnlocked))
+			lastUnlocked--;
+		if(count !=lastUnlocked && GUI.Button(new Rect(Screen.width*0.85f,Screen.height*0.4f,Screen.width*0.1f,Screen.height*0.2f),string.Empty,NextGUIStyle))
 		{												
 			if(count <3)
 				count++;
@@ -371,8 +373,8 @@ public class MainMenuManager : MonoBehaviour
 	{
 				
 		
-		// This label is drawn only for counts 1, 2 and 4.
-		if(count ==1 || count == 2)
+		// This label is drawn for counts 1 to 3, the ships sold for dollars, and 4.
+		if(count ==1 || count == 2 || count == 3)
 			GUI.Label(new Rect(w*0.72f,h*0.05f,w*0.20f, h*0.20f),"Total Dollers $"+PlayerPrefs.GetInt("TotalDoller"),TextStyle);
 		else if(count ==4)
 			GUI.Label(new Rect(w*0.72f,h*0.05f,w*0.20f, h*0.20f),"Total Coins: "+PlayerPrefs.GetInt("TotalCoins"),TextStyle);
@@ -409,13 +411,14 @@ public class MainMenuManager : MonoBehaviour
 		
 		
 		// Going back hides the store ship and resets count to 0, so the main menu starts on the
-		// first ship.
+		// first ship, which is then the one in play.
 		if(GUI.Button(new Rect(w*0.015f,h-w*0.07f,w*0.25f,w*0.075f),string.Empty,BackBtnGUIStyle))
 		{
 			showMainMenu=true;
 			
 			Arr_Helicopters[count].SetActive(false);
 			count=0;
+			AppLevelData.PlayerHelicopter=Arr_Helicopters[count].name;
 			
 			ShareCheck = false;
 			storeCheck=false;
@@ -603,9 +606,14 @@ public class MainMenuManager : MonoBehaviour
 		
 		if(GUI.Button(new Rect(DialogBoxRect.width*0.63f,DialogBoxRect.height*0.6f,DialogBoxRect.width*0.2f,DialogBoxRect.width*0.1f),string.Empty,NoBtnStyle))
 		{
-			// Clearing showExit and setting showMainMenu returns to the menu, not the store.
+			// Clearing showExit and setting showMainMenu returns to the menu, not the store, on the
+			// ship in play.
 			showMainMenu=true;
 			showExit=false;
+			Arr_Helicopters[count].SetActive(false);
+			for(int i=0;i<Arr_Helicopters.Length;i++)
+				if(Arr_Helicopters[i].name==AppLevelData.PlayerHelicopter)
+					count=i;
 		}
 		
 		GUI.EndGroup();

@@ -52,7 +52,7 @@ public class MissileProjectile : MonoBehaviour {
 
     public virtual void  OnCollisionEnter(Collision collision) {
         foreach (ContactPoint contact in collision.contacts){
-            // Only the first contact spawns an explosion; every contact still runs the blast.
+            // Only the first contact is used: one explosion and one blast.
             if (!exploded) {
                 exploded=true;
                 Instantiate(explosion_Prefab, contact.point, transform.rotation);
@@ -77,6 +77,7 @@ public class MissileProjectile : MonoBehaviour {
                     hit.rigidbody.AddExplosionForce(power, explosionPos, radius, 3.0f);
                 }
             }
+            break;
         }
     }
 

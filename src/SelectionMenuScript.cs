@@ -123,9 +123,10 @@ public class SelectionMenuScript : MonoBehaviour {
 
 			GUI.DrawTexture(BtnRect,LevelTexArr[level-1]);
 
-			// The hit test uses BtnRects, not the drawn BtnRect. A load starts while the touch is
-			// held, without waiting for release.
-			if(DrawHover && BtnRects[level-1].Contains(TouchPos))
+			// The hit test uses BtnRects, not the drawn BtnRect, so the menu-local touch point is
+			// moved back to the screen. A load starts while the touch is held, without waiting for
+			// release.
+			if(DrawHover && BtnRects[level-1].Contains(new Vector2(TouchPos.x+menuRect.x,TouchPos.y+menuRect.y)))
 			{
 				GUI.DrawTexture(BtnRect,LevelHoverTexArr[level-1]);
 				showLoading = true;
@@ -147,7 +148,7 @@ public class SelectionMenuScript : MonoBehaviour {
 			LevelBtnsGUIStyle.normal.background=LevelTexArr[level-1];
 			
 			GUI.DrawTexture(BtnRect,LevelTexArr[level-1]);
-			if(DrawHover && BtnRects[level-1].Contains(TouchPos))
+			if(DrawHover && BtnRects[level-1].Contains(new Vector2(TouchPos.x+menuRect.x,TouchPos.y+menuRect.y)))
 				GUI.DrawTexture(BtnRect,LevelHoverTexArr[level-1]);
 			
 			GUI.BeginGroup(BtnRect);

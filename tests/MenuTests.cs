@@ -44,6 +44,10 @@ public class MenuTests
 		Assert.DoesNotContain("MainMenu/Next_off", Play.Shown());
 		Play.Run("click 120 300");
 		Assert.Equal("Huitfeldt", AppLevelData.PlayerHelicopter);
+
+		// The store opens on the first ship, and Back leaves it in play.
+		Play.Run("click 140 360", "click 100 680");
+		Assert.Equal("Steregushchiy", AppLevelData.PlayerHelicopter);
 	}
 
 	[Fact]
@@ -54,7 +58,9 @@ public class MenuTests
 		PlayerPrefs.SetInt("BattleShip", 1);
 		Play.Run("load MainMenu", "click 1150 360");
 		Assert.Equal("Hamina", AppLevelData.PlayerHelicopter);
-		Play.Run("click 120 300");
+		Play.Run("click 1150 360");
+		Assert.Equal("BattleShip", AppLevelData.PlayerHelicopter);
+		Play.Run("click 120 300", "click 120 300");
 		Assert.Equal("Steregushchiy", AppLevelData.PlayerHelicopter);
 	}
 
@@ -124,6 +130,10 @@ public class MenuTests
 		Play.Run("click 830 440");
 		Assert.Contains("Total Dollers $0", Play.Shown());
 		Assert.False(Host.QuitRequested);
+
+		// From a locked ship in the store, No shows the ship in play again.
+		Play.Run("click 140 360", "click 1150 500", "key Escape", "click 830 440", "frames 1");
+		Assert.Equal(new[] { true, false, false, false }, Scenes.Ships.Select(s => Play.All(s)[0].activeInHierarchy));
 		Play.Run("key Escape", "click 400 440");
 		Assert.True(Host.QuitRequested);
 	}

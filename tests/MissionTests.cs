@@ -144,6 +144,12 @@ public class MissionTests
 		Play.Run("hold 1100 684 10");
 		Assert.Equal(0.898f, control.HSliderValue, 2);
 		Assert.NotEqual(0, Quaternion.Angle(Quaternion.identity, craft.rotation));
+
+		// Both sliders at zero hold the heading.
+		Play.Run("hold 1200 360 1", "hold 640 684 1");
+		var turned = craft.rotation;
+		Play.Run("frames 50");
+		Assert.True(Quaternion.Angle(turned, craft.rotation) < 0.1f);
 	}
 
 	[Fact]

@@ -37,6 +37,17 @@ public class WeaponTests
 		Assert.Equal(new[] { new Vector3(2, 30, 16), new Vector3(-2, 30, 16) }, bullets.Select(b => b.transform.position), Near);
 		Play.Run("frames 10");
 		Assert.All(bullets, b => Assert.True(Vector3.Distance(aim, b.transform.position) < 0.01f));
+
+		// Targets destroyed in play leave the list, down to the last one.
+		var targets = GameObject.FindGameObjectsWithTag("target");
+		foreach (var target in targets.Skip(1)) Object.Destroy(target);
+		Play.Run("frames 2");
+		Assert.Contains("Targets (22-23)", Play.Shown());
+		Assert.Same(targets[0].transform, Helicopter_Weapon_Script.target);
+		Object.Destroy(targets[0]);
+		Play.Run("frames 2");
+		Assert.Equal(0, Play.Weapons.TargetObjects.length);
+		Assert.Equal(GameStates.COMPLETED, GamePlayGUI.gameState);
 	}
 
 	[Fact]
@@ -48,6 +59,8 @@ public class WeaponTests
 		Assert.True(Vector3.Distance(Vector3.right, Play.Obj("RocketProjectile(Clone)").transform.forward) < 0.01f);
 
 		Play.Run("key F 4");
+		Assert.Single(Play.All("HomingMissilePrefab(Clone)"));
+		Play.Run("key F", "key F", "key F");
 		Assert.Equal(new[] { new Vector3(3, 32, 0), new Vector3(-3, 32, 0), new Vector3(3, 32, 0) }, Play.All("HomingMissilePrefab(Clone)").Select(m => m.transform.position), Near);
 		Assert.Equal(0, Play.Weapons.GuidedMissileCount);
 
@@ -140,6 +153,18 @@ public class WeaponTests
 		Assert.True(rifle.transform.position.y > 1);
 		Assert.Single(Play.All("Explosion(Clone)"));
 		Assert.Null(Play.Obj("Shell(Clone)"));
+
+		// Several contact points in one collision still give one blast.
+		Vector3 ShellBlast(int contacts)
+		{
+			Play.Start("Mission1");
+			Play.Run("frames 80");
+			var soldier = Play.Obj("Marine_Troop_rifle");
+			var contact = new ContactPoint { point = soldier.transform.position - Vector3.right };
+			Play.Get<MissileProjectile>("Shell(Clone)").OnCollisionEnter(new Collision { gameObject = soldier, contacts = Enumerable.Repeat(contact, contacts).ToArray() });
+			return soldier.rigidbody.velocity;
+		}
+		Assert.Equal(ShellBlast(1), ShellBlast(2));
 	}
 
 	[Fact]
