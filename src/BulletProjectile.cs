@@ -12,13 +12,13 @@ public class BulletProjectile : MonoBehaviour {
    private Animator animator;
 
 	public virtual void Start () {
-		var turretScr = (Helicopter_Weapon_Script) GameObject.FindGameObjectWithTag("Player").GetComponent("Helicopter_Weapon_Script");
-		targetPos = turretScr.CrossHairTargetPos;
+		var weaponScript = (Helicopter_Weapon_Script) GameObject.FindGameObjectWithTag("Player").GetComponent("Helicopter_Weapon_Script");
+		targetPos = weaponScript.CrossHairTargetPos;
 		// 90000 is a squared distance, so targets closer than 300 units get a 0.2 s flight instead
 		// of 0.4 s, keeping near shots fast.
 		if ((targetPos - transform.position).sqrMagnitude < 90000) TimeToTarget = 0.2f;
-		var veloc = calculateBestThrowSpeed(transform.position, targetPos, TimeToTarget);
-		this.rigidbody.AddForce(veloc, ForceMode.VelocityChange);
+		var velocity = calculateBestThrowSpeed(transform.position, targetPos, TimeToTarget);
+		this.rigidbody.AddForce(velocity, ForceMode.VelocityChange);
    }
 
   /// <summary>
@@ -45,20 +45,20 @@ public class BulletProjectile : MonoBehaviour {
 	   foreach (var contact in collision.contacts) {
         Destroy(gameObject);
 		    Destroy(this);
-		    var vc_radius = 10.0f;
-        var explosionHeight = 1000.0f;
+		    var radius = 10.0f;
+        var power = 1000.0f;
         var explosionPos = contact.point;
-        var colliders = Physics.OverlapSphere(explosionPos, vc_radius);
+        var colliders = Physics.OverlapSphere(explosionPos, radius);
         foreach (var hit in colliders) {
          // Static colliders have no rigidbody and cannot take explosion force, so they are
          // skipped.
          if (!hit || !hit.rigidbody) continue;
           if (hit.name.Equals("Marine_Troop_rifle") || hit.name.Equals("Marine_Troop_RocketGun")) {
-            var scr = hit.gameObject.GetComponent("SoldiersScript") as SoldiersScript;
-            scr.Destroyed = true;
+            var soldiersScript = hit.gameObject.GetComponent("SoldiersScript") as SoldiersScript;
+            soldiersScript.Destroyed = true;
           }
 		      hit.rigidbody.constraints = RigidbodyConstraints.None;
-          hit.rigidbody.AddExplosionForce(explosionHeight, explosionPos, vc_radius, 3.0f);
+          hit.rigidbody.AddExplosionForce(power, explosionPos, radius, 3.0f);
       }
         // The first contact alone blasts, once.
         break;

@@ -49,7 +49,7 @@ public class EnemyHeliAI_TG : MonoBehaviour {
         if (Vector3.Distance(mTransform.position, Pos1.transform.position) < 2) Target=Pos2.transform; else if (Vector3.Distance(mTransform.position, Pos2.transform.position) < 2) {
             if (!positionCheck) {
                 positionCheck=true;
-                int index=RandomPostion();
+                int index=RandomPosition();
                 if (index == 1) Target=Pos31.transform; else if (index == 2) Target=Pos32.transform;
             }
         } else if (Vector3.Distance(mTransform.position, Target.position) < 2) {
@@ -118,7 +118,7 @@ public class EnemyHeliAI_TG : MonoBehaviour {
         Destroy(gameObject);
     }
 
-    public virtual int RandomPostion() {
+    public virtual int RandomPosition() {
         // The integer upper bound is exclusive, so this returns only 1 or 2.
         int index=UnityEngine.Random.Range(1, 3);
         return index;

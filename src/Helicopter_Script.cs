@@ -40,7 +40,7 @@ public class Helicopter_Script : MonoBehaviour {
 		mTransform = transform ;
 	}
 
-	float AcceleromterStartValue;
+	float AccelerometerStartValue;
 	public float SliderInput;
 	public Transform CenterPosition;
 	int range=3000;
@@ -57,7 +57,7 @@ public class Helicopter_Script : MonoBehaviour {
 		HorizontalTorqueMultiplier =15;
 		// Tilt is measured against the device pose at start, so whatever angle the player holds it
 		// at becomes neutral.
-		AcceleromterStartValue=(Input.acceleration.y);
+		AccelerometerStartValue=(Input.acceleration.y);
 		torqueApply = 0;
 
 	}
@@ -77,7 +77,7 @@ public class Helicopter_Script : MonoBehaviour {
 		if(Input.acceleration.y!=0)
 		{
 		SliderInput =  Input.acceleration.y;
-		SliderInput -= AcceleromterStartValue;
+		SliderInput -= AccelerometerStartValue;
 		}
 		Vector3 Distance = CenterPosition.position - mTransform.position;
 		VerticalTorqueMultiplier=0;

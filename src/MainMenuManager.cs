@@ -12,7 +12,7 @@ public class MainMenuManager : MonoBehaviour
 	
 	LTRect PlayBtnRect,StoreBtnRect,ShareBtnRect,MoreBtnRect,SoundBtnRect;
 	
-	Rect palyRect,storeRect,shareRect,moreRect;
+	Rect playRect,storeRect,shareRect,moreRect;
 	bool ShareCheck;
 	Texture2D ShareOff,ShareOn;
 	bool storeCheck;
@@ -38,7 +38,7 @@ public class MainMenuManager : MonoBehaviour
 	float Timer;
 	float Timer_Delay=1;
 	
-	AppLevelData AppLDATA;
+	AppLevelData appLevelData;
 	
 	bool animated;
 	
@@ -87,7 +87,7 @@ public class MainMenuManager : MonoBehaviour
 		w = Screen.width;
 		h = Screen.height;
 		
-		AppLDATA = AppLevelData.GetInstance();
+		appLevelData = AppLevelData.GetInstance();
 		
 		LockedArray = new System.Collections.ArrayList();
 		
@@ -138,7 +138,7 @@ public class MainMenuManager : MonoBehaviour
 		
 		PositionsAndTextureLoaded();
 		
-		HelicoterDetails();
+		HelicopterDetails();
 		// Each button starts off screen: share and more sit low, play far below and sound to the
 		// left. The tweens in MainMenu slide them into place.
 		ShareBtnRect= new LTRect(w*0.05f, h*1.0f, w*0.12f, w*0.1f*0.786f);
@@ -150,7 +150,7 @@ public class MainMenuManager : MonoBehaviour
 		
 		shareRect= new Rect(w*0.85f, Screen.height*0.18f, w*0.12f, w*0.12f*0.75f);
 		storeRect= new Rect(w*0.55f, Screen.height*0.18f, w*0.12f, w*0.12f*0.75f);
-		palyRect= new Rect((float)w*0.0f, Screen.height*0.18f, w*0.32f, (w*0.32f)*0.30f);
+		playRect= new Rect((float)w*0.0f, Screen.height*0.18f, w*0.32f, (w*0.32f)*0.30f);
 		moreRect= new Rect(w*0.7f, Screen.height*0.18f, w*0.12f, w*0.12f*0.75f);
 		
 		ShareCheck = false;
@@ -691,7 +691,7 @@ public class MainMenuManager : MonoBehaviour
 	/// <summary>
 	/// Row N describes Arr_Helicopters[N], so the order here must match that array's order.
 	/// </summary>
-	void HelicoterDetails()
+	void HelicopterDetails()
 	{
 		/*********** HelicopterDesc[N,M] : here  N = Helicopter level, M=0 gives Name, M=1 gives Description,  M=2 gives Details ********/
 		

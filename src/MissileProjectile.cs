@@ -23,8 +23,8 @@ public class MissileProjectile : MonoBehaviour {
         // Scaling the whole position vector moves the aim point along the line from the world
         // origin, so the spread grows with distance from the origin.
         targetPos*=Randomizer;
-        Vector3 sgf=calculateBestThrowSpeed(transform.position, targetPos, TimeToTarget);
-        rigidbody.AddForce(sgf, ForceMode.VelocityChange);
+        Vector3 velocity=calculateBestThrowSpeed(transform.position, targetPos, TimeToTarget);
+        rigidbody.AddForce(velocity, ForceMode.VelocityChange);
         Invoke("DestroyObject", 7);
     }
 
@@ -70,8 +70,8 @@ public class MissileProjectile : MonoBehaviour {
                     // Listed soldiers are flagged as destroyed and must carry a SoldiersScript
                     // component.
                     if (hit.name.Equals("Marine_Troop_rifle") || hit.name.Equals("Marine_Troop_RocketGun")) {
-                        SoldiersScript SoldiersScriptDll=(object)hit.gameObject.GetComponent("SoldiersScript") as SoldiersScript;
-                        SoldiersScriptDll.Destroyed=true;
+                        SoldiersScript soldiersScript=(object)hit.gameObject.GetComponent("SoldiersScript") as SoldiersScript;
+                        soldiersScript.Destroyed=true;
                     }
                     hit.rigidbody.constraints=RigidbodyConstraints.None;
                     hit.rigidbody.AddExplosionForce(power, explosionPos, radius, 3.0f);
