@@ -31,10 +31,9 @@ public class BulletProjectile : MonoBehaviour {
    toTargetXZ.y = 0;
    float y = toTarget.y;
    float xz = toTargetXZ.magnitude;
-   float t = timeToTarget;
    // Vertical speed must also cancel the gravity drop of g·t²/2, hence the extra 0.5·g·t term.
-   float v0y = y / t + 0.5f * Physics.gravity.magnitude * t;
-   float v0xz = xz / t;
+   float v0y = y / timeToTarget + 0.5f * Physics.gravity.magnitude * timeToTarget;
+   float v0xz = xz / timeToTarget;
    Vector3 result = toTargetXZ.normalized;
    result *= v0xz;
    result.y = v0y;

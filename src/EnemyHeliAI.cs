@@ -34,8 +34,7 @@ public class EnemyHeliAI : MonoBehaviour {
     public virtual void  Update() {
         // A waypoint counts as reached within 2 units; the chain runs 1→2→3→4→1.
         if (Vector3.Distance(mTransform.position, Pos1.transform.position) < 2) Target=Pos2.transform; else if (Vector3.Distance(mTransform.position, Pos2.transform.position) < 2) Target=Pos3.transform; else if (Vector3.Distance(mTransform.position, Pos3.transform.position) < 2) Target=Pos4.transform; else if (Vector3.Distance(mTransform.position, Pos4.transform.position) < 2) Target=Pos1.transform;
-        Vector3 TargetPos=Target.position;
-        var rotation = Quaternion.LookRotation(TargetPos - mTransform.position, Vector3.up);
+        var rotation = Quaternion.LookRotation(Target.position - mTransform.position, Vector3.up);
         // Turning at rate 1.5 times frame time gives a gradual bank while the position moves at a
         // fixed 10.5 units per second.
         mTransform.rotation=Quaternion.Slerp(mTransform.rotation, rotation, Time.deltaTime * 1.5f);

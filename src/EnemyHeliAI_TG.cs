@@ -60,8 +60,7 @@ public class EnemyHeliAI_TG : MonoBehaviour {
         // Once firing starts, movement stops completely, so the helicopter hovers wherever it was
         // when Pos31 or Pos32 was reached.
         if (!Responsivefire) {
-            Vector3 TargetPos=Target.position;
-            var rotation = Quaternion.LookRotation(TargetPos - mTransform.position, Vector3.up);
+            var rotation = Quaternion.LookRotation(Target.position - mTransform.position, Vector3.up);
             mTransform.rotation=Quaternion.Slerp(mTransform.rotation, rotation, Time.deltaTime * 1.5f);
             mTransform.position=Vector3.MoveTowards(mTransform.position, Target.position, Time.deltaTime * 25.5f);
         } else if (Responsivefire && Delay >= 1) {
@@ -106,7 +105,7 @@ public class EnemyHeliAI_TG : MonoBehaviour {
         // The bullet is aimed at the player's current position at the moment it is fired and is
         // spawned at the launcher.
         var rotation = Quaternion.LookRotation(PlayerTransform.position - mTransform.position, Vector3.up);
-        GameObject bullet=(GameObject)Instantiate(BulletPrefab, RocketLauncher.transform.position, rotation);
+        Instantiate(BulletPrefab, RocketLauncher.transform.position, rotation);
     }
 
     public virtual void  StopAnim() {
@@ -120,7 +119,6 @@ public class EnemyHeliAI_TG : MonoBehaviour {
 
     public virtual int RandomPosition() {
         // The integer upper bound is exclusive, so this returns only 1 or 2.
-        int index=UnityEngine.Random.Range(1, 3);
-        return index;
+        return UnityEngine.Random.Range(1, 3);
     }
 }

@@ -119,7 +119,6 @@ public class Helicopter_Script : MonoBehaviour {
 						// vector built below.
 						VerticalTorqueMultiplier= Mathf.Sign(SliderInput)*-0.5f;
 		
-						Vector3 velocity = Vector3.up* (SliderInput+2);
 						// Each step moves up to deltaTime of (|SliderInput| + 2) units toward the
 						// tilt's direction. At deltaTime 0.02 and a tilt of 0.5 that is 0.05
 						// units.

@@ -76,7 +76,7 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 	public virtual void  Awake (){
 		mTransform = transform ;
 		
-		AppLevelData appLevelData = AppLevelData.GetInstance();
+		AppLevelData.GetInstance();
 
 
 	}
@@ -86,7 +86,7 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 		TextGUISTyle.font = Resources.Load("Station_232") as Font;
 		weapon_Fire_Delay = 0.1f;
 		Bomb_Fire_Delay = 0.3f;
-		HelicopterRank = ((int)AppLevelData.HelicoptersRank[AppLevelData.PlayerHelicopter]);
+		HelicopterRank = (int)AppLevelData.HelicoptersRank[AppLevelData.PlayerHelicopter];
 
 		w=Screen.width;
 		h=Screen.height;
@@ -134,7 +134,6 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 		
 		
 		RaycastHit hit = new RaycastHit();
-		int hitRange = 256;
 		// When the ray hits nothing, CrossHairTargetPos keeps its previous value.
 		if(Physics.Raycast(raycastTransform.position, raycastTransform.forward, out hit))
 			CrossHairTargetPos= hit.point;
@@ -156,7 +155,7 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 		// place. The null test goes first and through GameObject, which is null once destroyed.
 		for( int  i = 0;i < TargetObjects.length; i++ ){
 			
-			if((TargetObjects[i] as GameObject)== null || ((TargetObjects[i] as GameObject)).CompareTag("Finish")){
+			if((TargetObjects[i] as GameObject)== null || (TargetObjects[i] as GameObject).CompareTag("Finish")){
 				TargetObjects.RemoveAt(i);
 				i--;
 			}
@@ -196,10 +195,8 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 
 
 				selectedIndex=i+1;
-				GameObject tmp = target2;
-				
 				TargetObjects[i+1]=target1;
-				TargetObjects[i]=tmp;
+				TargetObjects[i]=target2;
 			}
 			else
 				selectedIndex=i+1;
@@ -257,9 +254,9 @@ public class Helicopter_Weapon_Script : MonoBehaviour {
 			
 			gun_Emitter_Object_Right.particleEmitter.emit=true;
 			gun_Emitter_Object_Left.particleEmitter.emit=true;
-			Quaternion euler =(raycastTransform.rotation);
-			GameObject tmp = (GameObject) Instantiate(BulletPrefab, gun_Emitter_Object_Right.transform.position, euler);
-			GameObject tmp2=	(GameObject) Instantiate(BulletPrefab, gun_Emitter_Object_Left.transform.position, euler);
+			Quaternion rotation = raycastTransform.rotation;
+			Instantiate(BulletPrefab, gun_Emitter_Object_Right.transform.position, rotation);
+			Instantiate(BulletPrefab, gun_Emitter_Object_Left.transform.position, rotation);
 		}
 	}
 	public virtual void  FireRockets (){

@@ -150,7 +150,7 @@ public class MainMenuManager : MonoBehaviour
 		
 		shareRect= new Rect(w*0.85f, Screen.height*0.18f, w*0.12f, w*0.12f*0.75f);
 		storeRect= new Rect(w*0.55f, Screen.height*0.18f, w*0.12f, w*0.12f*0.75f);
-		playRect= new Rect((float)w*0.0f, Screen.height*0.18f, w*0.32f, (w*0.32f)*0.30f);
+		playRect= new Rect(w*0.0f, Screen.height*0.18f, w*0.32f, (w*0.32f)*0.30f);
 		moreRect= new Rect(w*0.7f, Screen.height*0.18f, w*0.12f, w*0.12f*0.75f);
 		
 		ShareCheck = false;

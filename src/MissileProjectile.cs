@@ -70,7 +70,7 @@ public class MissileProjectile : MonoBehaviour {
                     // Listed soldiers are flagged as destroyed and must carry a SoldiersScript
                     // component.
                     if (hit.name.Equals("Marine_Troop_rifle") || hit.name.Equals("Marine_Troop_RocketGun")) {
-                        SoldiersScript soldiersScript=(object)hit.gameObject.GetComponent("SoldiersScript") as SoldiersScript;
+                        SoldiersScript soldiersScript=hit.gameObject.GetComponent("SoldiersScript") as SoldiersScript;
                         soldiersScript.Destroyed=true;
                     }
                     hit.rigidbody.constraints=RigidbodyConstraints.None;
