@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 7 and 20: the main menu, the store, the exit dialog and mission selection.</summary>
+/// <summary>The main menu, the store, the exit dialog and mission selection.</summary>
 public class MenuTests
 {
 	static string NewPrefsFile() { return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()); }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8, 9, 10 and 19: mission states, steering, the test flight and the camera.</summary>
+/// <summary>Mission states, steering, the test flight and the camera.</summary>
 public class MissionTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 11 to 18: the player's weapons, damage, targets, blasts and the enemies.</summary>
+/// <summary>The player's weapons, damage, targets, blasts and the enemies.</summary>
 public class WeaponTests
 {
 	static void StartWith(string ship)
